@@ -18,11 +18,10 @@ public class GameManager : MonoBehaviour {
 		boneCounter.text = "" + dogBones;
 		corgCounter.text = "" + corgies;
 
-        // Each Cancel press flips paused; the panel is shown when paused becomes false.
         if (Input.GetButtonDown("Cancel"))
         {
             paused = !paused;
-            pausePanel.SetActive(!paused);
+            pausePanel.SetActive(paused);
         }
 	}
 

@@ -26,9 +26,7 @@ public class PointAtPlanet : MonoBehaviour {
                     if (hit.distance > height)
                     {
                         print("snapping down");
-                        // Moves along local z by the hit distance, adjusted by height, each
-                        // snapping case having its own sign.
-                        transform.Translate(0, 0, -hit.distance - height);
+                        transform.Translate(0, 0, -hit.distance + height);
                     }
                     else if (hit.distance < height)
                     {
@@ -54,8 +52,7 @@ public class PointAtPlanet : MonoBehaviour {
                     else if (hit.distance < height)
                     {
                         print("snapping up");
-                        // This case adds height instead of subtracting it.
-                        transform.Translate(0, 0, hit.distance + height);
+                        transform.Translate(0, 0, hit.distance - height);
                     }
                 }
             }
@@ -63,7 +60,7 @@ public class PointAtPlanet : MonoBehaviour {
             {
                 transform.LookAt(planet);
                 // After LookAt, this tilt makes the cast along transform.up aim at the planet.
-                transform.Rotate(-90, 0, 0);
+                transform.Rotate(90, 0, 0);
                 RaycastHit hit;
                 if (andSnapHeight && Physics.Raycast(transform.position, transform.up, out hit))
                 {
@@ -75,7 +72,7 @@ public class PointAtPlanet : MonoBehaviour {
                     else if (hit.distance < height)
                     {
                         print("snapping up");
-                        transform.Translate(0, hit.distance + height, 0);
+                        transform.Translate(0, hit.distance - height, 0);
                     }
                 }
             }
