@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 Game.Start();
+Console.WriteLine(SceneManager.activeScene);
 for (string line; !Application.quitting && (line = Console.ReadLine()) != null;) Console.WriteLine(Game.Frame(line));
 
 public static class Game {
