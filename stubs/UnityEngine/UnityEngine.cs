@@ -163,8 +163,9 @@ public static class Random {
 public static class Input {
 	static ISet<string> held = new HashSet<string>(), before = held;
 	public static void SetKeys(IEnumerable<string> keys) => (before, held) = (held, keys.ToHashSet());
-	public static bool GetButton(string button) => held.Contains(button == "Jump" ? "space" : "esc");
-	public static bool GetButtonDown(string button) => GetButton(button) && !before.Contains(button == "Jump" ? "space" : "esc");
+	public static bool GetButton(string button) => held.Contains(KeyOf(button));
+	public static bool GetButtonDown(string button) => GetButton(button) && !before.Contains(KeyOf(button));
+	static string KeyOf(string button) => button == "Jump" ? "space" : "esc";
 	public static float GetAxis(string axis) => axis == "Vertical" ? Key("w") - Key("s") : Key("d") - Key("a");
 	static int Key(string key) => held.Contains(key) ? 1 : 0;
 }
