@@ -20,7 +20,7 @@ public static class Game {
 		SceneManager.LoadScene("Title");
 	}
 
-	// The keys held (w, a, s, d, space, esc), or the pause panel's buttons (close, quit, reset).
+	// The keys held, or the pause panel's buttons (close, quit, reset).
 	public static string Frame(string line) {
 		var keys = line.Split(' ');
 		if (keys.Contains("close")) manager?.CloseMenu();

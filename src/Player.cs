@@ -6,7 +6,7 @@ using UnityEngine;
 public class Player : MonoBehaviour {
 
 	public Transform planet;
-	public float moveSpeed = 0.6f, jumpSpeed = 10.0f, turnSpeed = 2f;
+	public float moveSpeed = 36f, jumpSpeed = 10.0f, turnSpeed = 120f;
 	public Camera cam;
 
 	bool grounded = false, atWall = false;
@@ -27,7 +27,7 @@ public class Player : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		planet.RotateAround(planet.position, transform.up, turnSpeed * -Input.GetAxis("Horizontal"));
+		planet.RotateAround(planet.position, transform.up, turnSpeed * -Input.GetAxis("Horizontal") * Time.deltaTime);
 		if (Input.GetAxis ("Vertical") > 0) {
 			transform.eulerAngles = new Vector3 (0, cam.transform.eulerAngles.y, 0);
 		}
@@ -52,7 +52,7 @@ public class Player : MonoBehaviour {
 		if (Input.GetAxis ("Vertical") > 0 && !atWall) {
 			animator.ResetTrigger ("stop running");
 			animator.SetTrigger ("start running");
-			planet.RotateAround(planet.position, -transform.right, moveSpeed * Input.GetAxis ("Vertical"));
+			planet.RotateAround(planet.position, -transform.right, moveSpeed * Input.GetAxis ("Vertical") * Time.deltaTime);
 		} else {
 			animator.SetTrigger ("stop running");
 			animator.ResetTrigger ("start running");

@@ -12,7 +12,7 @@ public class Treat : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Rotate (0, 0, 1);
+		transform.Rotate (0, 0, 60 * Time.deltaTime);
 	}
 
 	void OnTriggerEnter(Collider other) {

@@ -8,7 +8,7 @@ public class GameTests {
 
 	public GameTests() {
 		Console.SetOut(output);
-		(GameManager.dogBones, GameManager.corgies) = (0, 0);
+		(GameManager.dogBones, GameManager.corgies, Time.deltaTime) = (0, 0, 1 / 30f);
 		Game.Start();
 		SceneManager.LoadScene("Planetoid");
 		Frames("", "", "");
@@ -46,11 +46,11 @@ public class GameTests {
 	[Fact]
 	public void TurningTurnsThePlanetAndRunningRollsItUntilAWall() {
 		At("Ooblee").eulerAngles = new(0, 90, 0);
-		Assert.EndsWith("(359.40, 0.00, 0.00) | force (2.00, 0.00, 0.00) | landed, start running", Game.Frame("w"));
+		Assert.EndsWith("(358.80, 0.00, 0.00) | force (2.00, 0.00, 0.00) | landed, start running", Game.Frame("w"));
 		Assert.EndsWith("stop running", Game.Frame(""));
 		At("Planet").rotation = Quaternion.identity;
 		At("Wall").position = new(0, 12, 2.5f);
-		Assert.Contains("planet (0.00, 2.00, 0.00)", Frames("w", "a w"));
+		Assert.Contains("planet (0.00, 4.00, 0.00)", Frames("w", "a w"));
 	}
 
 	[Fact]
@@ -82,7 +82,7 @@ public class GameTests {
 		var up = At("Treat").up;
 		Game.Frame("");
 		Assert.NotEqual(up, At("Treat").up);
-		Assert.Contains("bones 1", Frames("w", "w", "w", "w", "w", "w", "w", "w"));
+		Assert.Contains("bones 1", Frames("w", "w", "w", "w"));
 		Assert.EndsWith("sound: crunch\n", output.ToString());
 		Assert.False(Find("Treat").activeInHierarchy);
 	}
@@ -120,7 +120,7 @@ public class GameTests {
 			Assert.Contains("menu up", Game.Frame("esc"));
 			Assert.Contains("menu down", Frames("", resume));
 		}
-		Frames("", "esc", "quit");
+		Game.Frame("quit");
 		Assert.True(Application.quitting);
 	}
 

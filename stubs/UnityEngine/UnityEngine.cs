@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: what the scripts call, and a host's frame. Left-handed, in
-// degrees. It renders nothing, plays no animation and moves no body.
+// degrees.
 using System.Collections;
 using System.Reflection;
 using N = System.Numerics;
@@ -150,6 +150,7 @@ public class AudioSource : Component {
 
 public class Camera : Component { public static Camera main => GameObject.Live<Camera>().FirstOrDefault(); }
 public class Canvas : Component { }
+public static class Time { public static float deltaTime = 1 / 60f; }
 
 public static class Application {
 	public static bool quitting;
@@ -170,7 +171,7 @@ public static class Input {
 	static int Key(string key) => held.Contains(key) ? 1 : 0;
 }
 
-// A frame, in Unity's order: Start, the contacts, then Update.
+// Unity's frame order: Start, the contacts, then Update.
 public static class Engine {
 	static HashSet<(Collider, Collider)> touching = new();
 
@@ -199,5 +200,5 @@ public static class Engine {
 		to.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Call(b, message, argument));
 
 	static void Call(MonoBehaviour b, string message, params object[] arguments) =>
-		b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, arguments);
+		b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(b, arguments);
 }
